@@ -66,7 +66,7 @@ public class DataBean
 			// Fallback to an older key scheme, checked only for names starting with "level".
 			if(filename.Substring(0,5) == "level"  
 				 && PlayerPrefs.HasKey("rezult"+filename.Substring(5))){
-				return PlayerPrefs.GetInt ("rezult" + pack + "-" + level);
+				return PlayerPrefs.GetInt ("rezult" + filename.Substring (5));
 			}
 		}
 
