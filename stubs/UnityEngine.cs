@@ -454,6 +454,7 @@ namespace UnityEngine {
 				}
 				body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
 				a.transform.position += new Vector3 (body.velocity.x * Time.deltaTime, body.velocity.y * Time.deltaTime, 0);
+				Vector2 before = body.velocity;
 				foreach (GameObject o in solids) {
 					Bounds m = a.GetComponent<Renderer> ().bounds, n = o.GetComponent<Renderer> ().bounds;
 					float gx = Math.Max (n.min.x - m.max.x, m.min.x - n.max.x), gy = Math.Max (n.min.y - m.max.y, m.min.y - n.max.y);
@@ -461,7 +462,7 @@ namespace UnityEngine {
 						continue;
 					}
 					Rigidbody2D other = o.GetComponent<Rigidbody2D> ();
-					Vector2 v = other == null ? body.velocity : new Vector2 (body.velocity.x - other.velocity.x, body.velocity.y - other.velocity.y);
+					Vector2 v = other == null ? before : new Vector2 (before.x - other.velocity.x, before.y - other.velocity.y);
 					(GameObject, GameObject) pair = a.GetHashCode () < o.GetHashCode () ? (a, o) : (o, a);
 					if (now.Add (pair) && !touching.Contains (pair)) {
 						hits.Add ((a, o, v));
