@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using GooglePlayGames;
@@ -14,16 +15,17 @@ static class Host {
 	public static string Play (string commands, params string[] maps) {
 		typeof (DataBean).GetField ("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, null);
 		PlayGamesPlatform.Instance = null;
+		string[] paths = maps.Select ((map, i) => "levels/" + LevelsConst.getLevelName (i + 1)).ToArray ();
 		for (int i = 0; i < maps.Length; i++) {
-			Resources.registered ["levels/" + LevelsConst.getLevelName (i + 1)] = maps [i] == null ? null : new TextAsset { text = maps [i] };
+			Resources.registered [paths [i]] = maps [i] == null ? null : new TextAsset { text = maps [i] };
 		}
 		StringWriter output = new StringWriter ();
 		Console.SetOut (output);
 		try {
 			Program.Run (new StringReader (commands));
 		} finally {
-			for (int i = 0; i < maps.Length; i++) {
-				Resources.registered.Remove ("levels/" + LevelsConst.getLevelName (i + 1));
+			foreach (string path in paths) {
+				Resources.registered.Remove (path);
 			}
 		}
 		return output.ToString ();
