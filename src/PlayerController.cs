@@ -133,7 +133,7 @@ public class PlayerController : MonoBehaviour {
 				if (coll.gameObject.GetComponent<Renderer>().bounds.max.y > GetComponent<Renderer>().bounds.min.y - 0.01f) {
 					if(coll.gameObject.GetComponent<Renderer>().bounds.max.y <= GetComponent<Renderer> ().bounds.min.y){
 						Vector3 pos = transform.position;
-						pos.y -= (coll.gameObject.GetComponent<Renderer>().bounds.max.y  
+						pos.y += (coll.gameObject.GetComponent<Renderer>().bounds.max.y  
 						          - gameObject.GetComponent<Renderer>().bounds.min.y);					
 						transform.position = pos;						
 					}					
