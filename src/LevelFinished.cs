@@ -10,7 +10,7 @@ public class LevelFinished : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int sceonds = DataBean.Instance.levelSeconds;
+		int seconds = DataBean.Instance.levelSeconds;
 		int pack = PlayerPrefs.GetInt("pack");
 		int level = DataBean.Instance.level;
 		
@@ -18,16 +18,16 @@ public class LevelFinished : MonoBehaviour {
 		
 		// A previous time below 1 covers both no record (-1) and a skipped level (0), so the new
 		// time always replaces it.
-		if (prevTime > sceonds || prevTime<1) {
-			DataBean.Instance.setLevelTime(pack, level, sceonds);		
+		if (prevTime > seconds || prevTime<1) {
+			DataBean.Instance.setLevelTime(pack, level, seconds);		
 		} 
 		
-		Design.NewEvent("Finished level:"+pack+"-"+level,sceonds); 
+		Design.NewEvent("Finished level:"+pack+"-"+level,seconds); 
 		
 		GameObject gobj = GameObject.Find("Canvas"); 
 		Transform text = gobj.transform.FindChild("FinishedText");  		
 		Text main = text.GetComponent<Text>();  
-		main.text = "Level finished in "+sceonds+" seconds.";
+		main.text = "Level finished in "+seconds+" seconds.";
 		
 		
 		// The score sent is the overall level number, e.g. pack 2 level 3 gives 9.
@@ -36,7 +36,7 @@ public class LevelFinished : MonoBehaviour {
 		
 		string ach = "";
 
-		if (prevTime > sceonds && 
+		if (prevTime > seconds && 
 				DataBean.Instance.achievments.TryGetValue("perfectionist",out ach)) {
 			Social.ReportProgress (ach, 100.0, success => {
 			});
