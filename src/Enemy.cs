@@ -73,7 +73,7 @@ public class Enemy : MonoBehaviour {
 				}
 			}
 			if (coll.gameObject.tag == "Lava") {
-				GameObject explode = Instantiate(Resources.Load<GameObject>("enemy_explode"),gameObject.transform.position, gameObject.transform.rotation) as GameObject;;
+				GameObject explode = Instantiate(Resources.Load<GameObject>("enemy_explode"),gameObject.transform.position, gameObject.transform.rotation) as GameObject;
 				Destroy (gameObject);
 				Destroy(explode,6);		
 			} 

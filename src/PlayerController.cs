@@ -87,7 +87,7 @@ public class PlayerController : MonoBehaviour {
 	
 	void Update () {
 		// Published each frame so the HUD can show it.
-		DataBean.Instance.levelSeconds = (int)Mathf.RoundToInt(seconds);
+		DataBean.Instance.levelSeconds = Mathf.RoundToInt(seconds);
 
 		if (Input.GetKey(KeyCode.Escape)) {				
 			Application.LoadLevel("mapselect");
