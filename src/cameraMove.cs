@@ -25,14 +25,12 @@ public class cameraMove : MonoBehaviour {
 		
 		// Movement since last frame, taken in the plane only.
 		Vector3 diff = transform.position - lastpos;
-		Vector3 diff2 = diff;
 		
 		diff.z = 0;
-		diff2.z = 0;
 
 		// The nearer layer shifts more; 8 units of camera motion moves it by 1.
 		bg1.localPosition -= diff / 8f;
-		bg2.localPosition -= diff2 / 25f;
+		bg2.localPosition -= diff / 25f;
 		
 		lastpos = transform.position;
 	}
