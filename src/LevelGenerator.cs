@@ -92,9 +92,9 @@ public class LevelGenerator : MonoBehaviour {
 			if (entities.TryGetValue (s, out entity)) {
 				// Cells are numbered row by row; with width 10, cell 23 is column 3, row 2.
 				int x = num % width;
-				int x_y = num / width;				
-				Instantiate (entity, new Vector2 (x * 2.559f, x_y * -2.56f), entity.transform.rotation);
-				y = x_y * -2.56f;
+				int row = num / width;				
+				Instantiate (entity, new Vector2 (x * 2.559f, row * -2.56f), entity.transform.rotation);
+				y = row * -2.56f;
 				// Track the leftmost and rightmost used columns to centre the ground.
 				if (x > toRight)
 					toRight = x;
